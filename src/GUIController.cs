@@ -253,6 +253,14 @@ public class GUIController : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// The control-selection buttons' handler.
+    /// </summary>
+    public void OnBtnControl(int type)
+    {
+        SendMessage("SetControlType", type);
+    }
+
     void DisableWheel()
     {
         controlGUI3.SetActive(false);

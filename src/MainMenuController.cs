@@ -36,6 +36,14 @@ public class MainMenuController : MonoBehaviour
         }       
     }
 
+    /// <summary>
+    /// Level.OnBtnLevel's message, sent to the level-select scene's object tagged MAIN.
+    /// </summary>
+    public void OnBtnLevelPressed(GameObject level)
+    {
+        Application.LoadLevel(level.GetComponent<Level>().levelName);
+    }
+
     public void OnBtnGarage()
     {
         Application.LoadLevel(garageLevel);

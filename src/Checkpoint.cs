@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class Checkpoint : MonoBehaviour
+{
+    public CpController cpController;
+
+    void OnTriggerEnter(Collider other)
+    {
+        cpController.CheckpointPassed(transform);
+    }
+}
