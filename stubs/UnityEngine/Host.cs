@@ -37,7 +37,7 @@ namespace UnityEngine
             scenes[name] = build;
         }
 
-        /// <summary>Unloads the scene and clears saved prefs, time and input.</summary>
+        /// <summary>Unloads the scene and clears saved prefs, time, time scale and the audio pause.</summary>
         public static void Reset()
         {
             Unload();
