@@ -29,9 +29,9 @@ public class GarageController : MonoBehaviour
 
     void Update()
     {
-        // Escape leaves without tuningCtrl2.SaveConfig, unlike OnBtnExit.
         if (Input.GetKeyUp(KeyCode.Escape))
         {
+            tuningCtrl2.SaveConfig();
             Application.LoadLevel(menuSceneName);
         }
     }
