@@ -255,18 +255,17 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void GarageExitSavesTheTuningAndEscapeDoesNot()
+    public void GarageExitAndEscapeSaveTheTuning()
     {
-        Load("garage");
-        Play("Spoiler SetActive false", "key Escape");
-        Assert.Equal("menu2", Application.loadedLevelName);
-        Load("level1");
-        Assert.True(Shown("Spoiler"));
-        Load("garage");
-        Play("Spoiler SetActive false", "Main OnBtnExit");
-        Assert.Equal("menu2", Application.loadedLevelName);
-        Load("level1");
-        Assert.False(Shown("Spoiler"));
+        foreach (string leave in new[] { "key Escape", "Main OnBtnExit" })
+        {
+            Game.Start();
+            Load("garage");
+            Play("Spoiler SetActive false", leave);
+            Assert.Equal("menu2", Application.loadedLevelName);
+            Load("level1");
+            Assert.False(Shown("Spoiler"));
+        }
     }
 
     [Fact]
