@@ -33,13 +33,11 @@ public class ScreenFader : MonoBehaviour
     {
         if (up)
         {
-            // t grows with time since startup and reaches 1 after about 0.67 s at fadeSpeed 1.5.
-            // From then on the colour jumps straight to the target.
-            image.color = Color32.Lerp(image.color, colorBlack, fadeSpeed * Time.time);
+            image.color = Color32.Lerp(image.color, colorBlack, fadeSpeed * Time.deltaTime);
         }
         else
         {
-            image.color = Color32.Lerp(image.color, colorWhite, fadeSpeed * Time.time);
+            image.color = Color32.Lerp(image.color, colorWhite, fadeSpeed * Time.deltaTime);
             // The load is requested every frame once alpha is at or below 0.01, until the scene
             // changes.
             if(image.color.a <= 0.01f)

@@ -63,10 +63,11 @@ public class GameTests : IDisposable
         Play("wait 0.1");
         Assert.InRange(logo.color.a, 0.05f, 0.5f);
         Play("wait 1");
-        Assert.Equal(1f, logo.color.a);
-        Play("wait 3.5");
+        Assert.InRange(logo.color.a, 0.5f, 0.95f);
+        Play("wait 4.5");
         Assert.Equal("logo", Application.loadedLevelName);
-        Play("wait 1");
+        Assert.InRange(logo.color.a, 0.05f, 0.5f);
+        Play("wait 2");
         Assert.Equal("menu2", Application.loadedLevelName);
     }
 
