@@ -16,6 +16,12 @@ public class GarageGUIController : MonoBehaviour
     public Text moneyTxt;
 
     private string prefacePrice = "price : ";
+    private Color moneyColor;
+
+    void Awake()
+    {
+        moneyColor = moneyTxt.color;
+    }
 
     /// <summary>
     /// The selected label is always hidden here. For unlocked cars, CheckCarSelect then sets it.
@@ -76,13 +82,12 @@ public class GarageGUIController : MonoBehaviour
     }
 
     /// <summary>
-    /// Keeps the old colour and puts it back after 1 s.
+    /// Puts the text's own colour back after 1 s.
     /// </summary>
     IEnumerator ChangeColor(Color clr)
     {
-        Color tmpColor = moneyTxt.color;
         moneyTxt.color = clr;
         yield return new WaitForSeconds(1);
-        moneyTxt.color = tmpColor;
+        moneyTxt.color = moneyColor;
     }
 }
