@@ -13,14 +13,14 @@ public class ScreenFader : MonoBehaviour
     /// <summary>
     /// Both colours are white and differ only in alpha, 0 against 255.
     /// </summary>
-    private Color32 colorWhite = new Color32(255,255,255,0);
-    private Color32 colorBlack = new Color32(255, 255, 255, 255);
+    private Color32 colorTransparent = new Color32(255,255,255,0);
+    private Color32 colorOpaque = new Color32(255, 255, 255, 255);
     private bool up = true;
 
     void Awake()
     {
         image = GetComponent<Image>();
-        image.color = colorWhite;
+        image.color = colorTransparent;
         Invoke("ShowLogo", showLogoDelay);
     }
 
@@ -33,11 +33,11 @@ public class ScreenFader : MonoBehaviour
     {
         if (up)
         {
-            image.color = Color32.Lerp(image.color, colorBlack, fadeSpeed * Time.deltaTime);
+            image.color = Color32.Lerp(image.color, colorOpaque, fadeSpeed * Time.deltaTime);
         }
         else
         {
-            image.color = Color32.Lerp(image.color, colorWhite, fadeSpeed * Time.deltaTime);
+            image.color = Color32.Lerp(image.color, colorTransparent, fadeSpeed * Time.deltaTime);
             // The load is requested every frame once alpha is at or below 0.01, until the scene
             // changes.
             if(image.color.a <= 0.01f)
