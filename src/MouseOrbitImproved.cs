@@ -102,14 +102,14 @@ public class MouseOrbitImproved : MonoBehaviour
             }
 
             // Only pitch is clamped, while yaw keeps growing without bound.
-            y = ClampAngle(y, (float)yMinLimit, (float)yMaxLimit);
+            y = ClampAngle(y, yMinLimit, yMaxLimit);
 
             Quaternion rotation = Quaternion.Euler(y, x, 0);
             // Places the camera distance units behind the target along the rotated -Z axis.
-            Vector3 vector = new Vector3(0.0f, 0.0f, -distance);
-            Vector3 vector2 = (rotation * vector) + target.position;
+            Vector3 offset = new Vector3(0.0f, 0.0f, -distance);
+            Vector3 position = (rotation * offset) + target.position;
             transform.rotation = rotation;
-            transform.position = vector2;
+            transform.position = position;
         }
     }
 
