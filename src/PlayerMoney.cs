@@ -46,7 +46,7 @@ public class PlayerMoney : MonoBehaviour
         if (PlayerPrefs.HasKey("money"))
         {
             money = PlayerPrefs.GetInt("money");
-            curMoneyVerify = Utilities.Md5Sum(money.ToString() + string.Empty);
+            curMoneyVerify = Utilities.Md5Sum(money.ToString());
         }
         if (PlayerPrefs.HasKey(moneyVerifyField))
         {
@@ -60,11 +60,11 @@ public class PlayerMoney : MonoBehaviour
 
         if (guiCtrl)
         {
-            guiCtrl.ShowMoney(preface + string.Empty + money);
+            guiCtrl.ShowMoney(preface + money);
         }
         else if(garageGuiCtrl)
         {
-            garageGuiCtrl.ShowMoney(preface + string.Empty + money);
+            garageGuiCtrl.ShowMoney(preface + money);
         }
 
     }
@@ -84,11 +84,11 @@ public class PlayerMoney : MonoBehaviour
         SaveMoney();
         if (guiCtrl)
         {
-            guiCtrl.ShowMoney(preface + string.Empty + money, new Color(1, 0, 0, 0.5f)); 
+            guiCtrl.ShowMoney(preface + money, new Color(1, 0, 0, 0.5f)); 
         }
         if (garageGuiCtrl)
         {
-            garageGuiCtrl.ShowMoney(preface + string.Empty + money, new Color(1, 0, 0, 0.5f)); 
+            garageGuiCtrl.ShowMoney(preface + money, new Color(1, 0, 0, 0.5f)); 
         }
 
         // The AudioSource exists only when withSound is set, so that flag must be checked first.
@@ -104,6 +104,6 @@ public class PlayerMoney : MonoBehaviour
     private void SaveMoney()
     {
         PlayerPrefs.SetInt("money", money);
-        PlayerPrefs.SetString(Utilities.moneyVerifyField, Utilities.Md5Sum(money.ToString() + string.Empty));
+        PlayerPrefs.SetString(Utilities.moneyVerifyField, Utilities.Md5Sum(money.ToString()));
     }
 }
