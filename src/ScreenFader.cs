@@ -21,10 +21,10 @@ public class ScreenFader : MonoBehaviour
     {
         image = GetComponent<Image>();
         image.color = colorTransparent;
-        Invoke("ShowLogo", showLogoDelay);
+        Invoke("HideLogo", showLogoDelay);
     }
 
-    void ShowLogo()
+    void HideLogo()
     {
         up = false;
     }
