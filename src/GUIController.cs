@@ -43,12 +43,14 @@ public class GUIController : MonoBehaviour
     private Toggle toggleTc;
     private Toggle toggleEsp;
     private GameObject controlGUICurrent; 
+    private Color moneyColor;
        
     void Awake()
     {
         messagesTxt = messages.GetComponent<Text>();
         cpCounterTxt = cpCounter.GetComponent<Text>();
         moneyTxt = money.GetComponent<Text>();
+        moneyColor = moneyTxt.color;
         timerTxt = timer.GetComponent<Text>();
         toggleConfig = toggleConfigGO.GetComponent<Toggle>();
         toggleAbs = toggleAbsGO.GetComponent<Toggle>();
@@ -176,7 +178,7 @@ public class GUIController : MonoBehaviour
     }
 
     /// <summary>
-    /// The message text changes at once, and the colour is put back after 1 s.
+    /// The message text changes at once, and the text's own colour is put back after 1 s.
     /// </summary>
     public void ShowMoney(string message, Color clr)
     {
@@ -186,10 +188,9 @@ public class GUIController : MonoBehaviour
 
     IEnumerator ChangeColor(Color clr)
     {
-        Color tmpColor = moneyTxt.color;
         moneyTxt.color = clr;
         yield return new WaitForSeconds(1);
-        moneyTxt.color = tmpColor;
+        moneyTxt.color = moneyColor;
     }
 
     public void OnToggleConfig()
